@@ -1,0 +1,7 @@
+namespace WindToolsService
+{
+    public class GetSetEngineConfigs
+    {
+        public int PollPeriodMs { get; set; }
+    }
+}

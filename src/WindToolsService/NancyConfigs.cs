@@ -1,0 +1,7 @@
+namespace WindToolsService
+{
+    public class NancyConfigs
+    {
+        public string Address { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Common.Logging;
+
+public interface ILogProvider
+{
+    ILog GetLogger<T>();
+}

@@ -1,0 +1,7 @@
+namespace Common.Tools;
+
+public class VersionInfo
+{
+    public string Title { get; set; }
+    public string Version { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace PelsalixController.Communication.BluetoothClassic;
+
+public interface IBluetoothClassicAdapter
+{
+    Stream Connect(string address);
+}

@@ -1,0 +1,6 @@
+namespace PelsalixController.Communication;
+
+public interface ISerialPortFactory
+{
+    Stream Open(string portName);
+}

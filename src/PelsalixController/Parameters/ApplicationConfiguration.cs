@@ -1,0 +1,6 @@
+namespace PelsalixController.Parameters;
+
+public class ApplicationConfiguration
+{
+    public Dictionary<string, string[]> Pages { get; set; }
+}

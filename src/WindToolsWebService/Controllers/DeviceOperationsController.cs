@@ -1,0 +1,11 @@
+namespace WindToolsWebService.Controllers;
+
+public interface IDeviceOperationsController
+{
+    string Reset();
+}
+
+public class DeviceOperationsController(IDeviceConnectionManagerController device) : IDeviceOperationsController
+{
+    public string Reset() => device.Execute("RESET");
+}

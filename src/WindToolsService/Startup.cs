@@ -54,7 +54,7 @@ namespace WindToolsService
             {
                 options.AddDefaultPolicy(policy =>
                 {
-                    policy.AllowAnyOrigin().AllowAnyMethod().AllowAnyHeader();
+                    policy.WithOrigins(_configuration.GetSection("CorsOrigins").Get<string[]>() ?? []).AllowAnyMethod().AllowAnyHeader();
                 });
             });
 
@@ -111,6 +111,10 @@ namespace WindToolsService
         // This method gets called by the runtime. Use this method to configure the HTTP request pipeline.
         public void Configure(IApplicationBuilder app, IWebHostEnvironment env)
         {
+            if (env.IsDevelopment())
+            {
+                app.UseDeveloperExceptionPage();
+            }
             app.UseHttpsRedirection();
             app.UseStaticFiles();
             app.UseCors();
@@ -141,7 +145,6 @@ namespace WindToolsService
             });
             if (env.IsDevelopment())
             {
-                app.UseDeveloperExceptionPage();
                 app.UseSwaggerUI();
                 app.UseSwagger();
             }
